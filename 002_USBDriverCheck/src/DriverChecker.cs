@@ -1,0 +1,103 @@
+using System;
+
+namespace USBDriverCheck
+{
+    class DriverChecker
+    {
+        static int Main()
+        {
+            int exitCode = 0;
+
+            try
+            {
+                DriverCheck();
+            }
+            catch (Exception ex)
+            {
+                exitCode = 1;
+
+                string message = ex.Message + ".\r\nPress Enter to Exit!";
+
+                System.Console.WriteLine(message);
+                // Holds the console open so the error stays readable.
+                System.Console.ReadLine();
+            }
+
+            // 0 on success, 1 on any failure.
+            return exitCode;
+        }
+
+        static void DriverCheck()
+        {
+            System.Console.WriteLine("Checking for Driver");
+
+            // Opened writable because the flag is set later; writing under LocalMachine needs
+            // administrator rights, otherwise this throws.
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CIScanSync", true);
+            bool isDriverInstalled = false;
+
+            if (key != null)
+            {
+                // A missing value reads as "false", so the installer runs; text other than
+                // true/false makes Convert.ToBoolean throw, which Main reports.
+                object installKeyValue = key.GetValue("DriverInstalled", "false");
+                string keyValue = installKeyValue.ToString();
+
+                if (keyValue != null)
+                {
+                    isDriverInstalled = Convert.ToBoolean(keyValue);
+                }
+            }
+            else
+            {
+                try
+                {
+                    // With no key yet, the flag starts as false, so the install below always runs.
+                    key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\CIScanSync");
+                    key.SetValue("DriverInstalled", "false");
+                }
+                catch (Exception ex)
+                {
+                    Exception exception = new Exception(ex.Message);
+                    throw exception;
+                }
+            }
+
+            if (!isDriverInstalled)
+            {
+                try
+                {
+                    LoadUSBDrivers();
+                    // Set only after the installer exits without an exception, so a failed start
+                    // leaves the flag false and the next run tries again.
+                    key.SetValue("DriverInstalled", "true");
+                }
+                catch (Exception ex)
+                {
+                    Exception exception = new Exception(ex.Message);
+                    throw exception;
+                }
+            }
+
+            key.Close();
+        }
+
+        static void LoadUSBDrivers()
+        {
+            string driversFolder = System.Reflection.Assembly.GetEntryAssembly().Location;
+
+            //Strip out the filename for the executable so we can add the installer's file name
+            driversFolder = System.IO.Path.GetDirectoryName(driversFolder);
+            // The installer must sit in the same folder as the entry executable.
+            driversFolder += @"\USB Drivers Installer.exe";
+
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+            psi.FileName = driversFolder;
+
+            System.Diagnostics.Process addDriversProcess = System.Diagnostics.Process.Start(psi);
+            addDriversProcess.WaitForInputIdle();
+
+            addDriversProcess.WaitForExit();
+        }
+    }
+}
