@@ -595,10 +595,36 @@ namespace ScanSync
 
             XmlNodeList list = null;
             list = doc.GetElementsByTagName("Order");
+            // Each Line becomes a record carrying its Order's header fields: CreateSendFile's
+            // mapping, reversed. Nothing is added unless the whole file reads.
+            List<ItemRecord> records = new List<ItemRecord>();
             foreach (XmlNode nodex in list)
             {
-                string test = nodex.InnerText;
+                foreach (XmlNode line in nodex.SelectNodes("Line"))
+                {
+                    ItemRecord rec = new ItemRecord();
+                    rec.OrdNum = nodex["OrderNum"].InnerText;
+                    rec.PONumber = nodex["PONumber"].InnerText;
+                    rec.CustId = nodex["CustID"].InnerText;
+                    rec.OrderPrefix = nodex["OrderPrefix"].InnerText;
+                    rec.TimeStamp = line["TimeStamp"].InnerText;
+                    rec.PartNum = line["PartNum"].InnerText;
+                    rec.AltPartNum = line["AltPartNum"].InnerText;
+                    rec.OrdQty = line["OrdQty"].InnerText;
+                    rec.Date = line["OrdDate"].InnerText;
+                    rec.Time = line["OrdTime"].InnerText;
+                    rec.PkgQty = line["PkgQty"].InnerText;
+                    rec.Location = line["BinLoc"].InnerText;
+                    rec.BadRecordData = line["BadRecData"].InnerText;
+                    rec.IsPoRecord = Convert.ToBoolean(line["IsPORecord"].InnerText);
+                    rec.RecNum = Convert.ToInt32(line["RecNum"].InnerText);
+                    rec.AnyScan = Convert.ToBoolean(line["AnyScan"].InnerText);
+                    rec.CodeType = line["CodeType"].InnerText;
+                    rec.BinRef = line["BinRef"].InnerText;
+                    records.Add(rec);
+                }
             }
+            m_RecordList.AddRange(records);
 
 
         }
@@ -628,6 +654,9 @@ namespace ScanSync
 
         public void LoadItemsFromFile(string sFile)
         {
+            CreateRecordsFromXML(sFile);
+            ClearData();
+            LoadItemRecords();
         }
 
         public void LoadItemRecords()
@@ -886,9 +915,10 @@ namespace ScanSync
 
             foreach (ItemRecord item in m_NewRecordList)
             {
+                // ptr is the record's own index in m_NewRecordList, bad records included.
+                ptr++;
                 if (item.BadRecordData == "")
                 {
-                    ptr++;
                     key = item.PartNum + item.AltPartNum + item.Location + item.OrdNum;
                     // Convert.ToSingle throws on non-numeric quantity text.
                     newQty = item.OrdQty == "" ? 0 : Convert.ToSingle(item.OrdQty);

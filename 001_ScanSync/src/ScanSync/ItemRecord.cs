@@ -227,6 +227,13 @@ namespace ScanSync
         #endregion
         
         /// <summary>
+        /// An empty record, to be filled from a saved send file
+        /// </summary>
+        public ItemRecord()
+        {
+        }
+
+        /// <summary>
         /// The checks run in a fixed order: inventory, bin, thumb code, then any-scan if the
         /// setting allows it. Anything left over is taken as a PO record. An exception from any
         /// parser is caught and the raw record is kept in BadRecordData.
@@ -337,16 +344,15 @@ namespace ScanSync
             }
             
             
-            m_sOrdPrefix = Settings.Default.OrderPrefix;
+            m_sOrdPrefix = new NorneNex.Utility().GetOrderPrefix();
             SetDateTimeProperties(sRecord);
         }
 
         private void SetPOProperties(string sRecord)
         {
             m_bIsPoRecord = true;
-            // The whole first 200 characters, trimmed, are taken as the PO number. The record must
-            // therefore be at least 200 characters long.
-            string sWork = sRecord.Substring(0, 200);
+            // The code columns 0-99, trimmed, are taken as the PO number.
+            string sWork = sRecord.Substring(0, 100);
             sWork = sWork.Trim();
             m_PoNumber = sWork;
             SetDateTimeProperties(sRecord);
@@ -397,7 +403,7 @@ namespace ScanSync
                 }
 
 
-                m_sOrdPrefix = Settings.Default.OrderPrefix;
+                m_sOrdPrefix = new NorneNex.Utility().GetOrderPrefix();
                 SetDateTimeProperties(sRecord);
             }
         }
@@ -444,7 +450,7 @@ namespace ScanSync
                 }
 
 
-                m_sOrdPrefix = Settings.Default.OrderPrefix;
+                m_sOrdPrefix = new NorneNex.Utility().GetOrderPrefix();
                 SetDateTimeProperties(sRecord);
             }
        }
@@ -502,7 +508,7 @@ namespace ScanSync
                     sFirstPartOfCode = sFirstPartOfCode.Trim();
                     m_OrdQty = sFirstPartOfCode;
                 }
-                m_sOrdPrefix = Settings.Default.OrderPrefix;
+                m_sOrdPrefix = new NorneNex.Utility().GetOrderPrefix();
                 SetDateTimeProperties(sRecord);
             }
         }

@@ -1,10 +1,12 @@
 using System.Configuration;
 using System.Web;
 
-namespace ScanSync {
-    internal sealed class Settings  {
+namespace ScanSync.Properties {
+    internal sealed partial class Settings  {
         
         public Settings() {
+            this.SettingChanging += this.SettingChangingEventHandler;
+            this.SettingsSaving += this.SettingsSavingEventHandler;
         }
         
         /// <summary>
@@ -14,9 +16,13 @@ namespace ScanSync {
         }
         
         /// <summary>
-        /// Empty handler; saving is never cancelled here.
+        /// Saving is never cancelled here. Each setting is set to its own value first, because
+        /// Mono saves a setting still at its default as empty.
         /// </summary>
         private void SettingsSavingEventHandler(object sender, System.ComponentModel.CancelEventArgs e) {
+            foreach (SettingsProperty property in this.Properties) {
+                this[property.Name] = this[property.Name];
+            }
         }
     }
 }
