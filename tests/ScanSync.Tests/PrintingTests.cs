@@ -12,14 +12,6 @@ namespace ScanSync.Tests
     /// </summary>
     public class PrintingTests
     {
-        private static PreviewPageInfo[] Preview(PrintEngine engine)
-        {
-            PreviewPrintController controller = new PreviewPrintController();
-            engine.PrintController = controller;
-            engine.Print();
-            return controller.GetPreviewPageInfo();
-        }
-
         /// <summary>
         /// The runs of page rows that hold ink, top to bottom: one for each printed row of text
         /// and each rule.
@@ -42,7 +34,11 @@ namespace ScanSync.Tests
             return bands;
         }
 
-        private static Order OrderOf(int nLines)
+        /// <summary>
+        /// An order of nLines lines, handed to the engine as Print Send File hands it, then
+        /// printed into a preview.
+        /// </summary>
+        private static PreviewPageInfo[] PreviewOrder(int nLines)
         {
             Order order = new Order();
             order.OrderNum = "00120";
@@ -55,18 +51,19 @@ namespace ScanSync.Tests
                 detail.OrdQty = "2";
                 order.AddOrdDetail(detail);
             }
-            return order;
+            PrintEngine engine = new PrintEngine();
+            engine.AddPrintObject(order);
+            foreach (OrderDetail detail in order) engine.AddPrintObject(detail);
+            PreviewPrintController controller = new PreviewPrintController();
+            engine.PrintController = controller;
+            engine.Print();
+            return controller.GetPreviewPageInfo();
         }
 
         [Fact]
         public void AnOrderPrintsItsHeaderBlockAndEachLine()
         {
-            PrintEngine engine = new PrintEngine();
-            Order order = OrderOf(3);
-            engine.AddPrintObject(order);
-            foreach (OrderDetail detail in order) engine.AddPrintObject(detail);
-
-            PreviewPageInfo[] pages = Preview(engine);
+            PreviewPageInfo[] pages = PreviewOrder(3);
 
             Assert.Single(pages);
             // Two header rows, a rule, the column headings and a rule, then three lines.
@@ -76,12 +73,7 @@ namespace ScanSync.Tests
         [Fact]
         public void ElementsBeyondOnePageStartASecondPage()
         {
-            PrintEngine engine = new PrintEngine();
-            Order order = OrderOf(60);
-            engine.AddPrintObject(order);
-            foreach (OrderDetail detail in order) engine.AddPrintObject(detail);
-
-            PreviewPageInfo[] pages = Preview(engine);
+            PreviewPageInfo[] pages = PreviewOrder(60);
 
             Assert.Equal(2, pages.Length);
             Assert.True(InkedBands(pages[1].Image) > 0);
