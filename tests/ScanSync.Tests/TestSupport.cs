@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using ScanSync;
 using ScanSync.Properties;
 using Xunit;
 
