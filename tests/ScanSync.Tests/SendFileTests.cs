@@ -35,10 +35,10 @@ namespace ScanSync.Tests
         }
 
         [Fact]
-        public void ASavedSendFileLoadsBackAsTheSameRecordsAndOrders()
+        public void ASavedSendFileWithABadScanLoadsBackAsTheSameRecordsAndOrders()
         {
             CommunicationManager saved = Manager(DetailsWindow());
-            Sync(saved, Line("P1"), Line("^IX1$L1$5$A", "2"), Line("^AY1$L2$$A", "3"), Line("P2"), Line("^IX1$$$B"));
+            Sync(saved, Line("P1"), Line("^IX1$L1$5$A", "2"), Line("^999999"), Line("^AY1$L2$$A", "3"), Line("P2"), Line("^IX1$$$B"));
             XMLBuilder xb = new XMLBuilder();
             xb.XMLFile = m_sFile;
             xb.SendList = saved.RecordList;
@@ -47,7 +47,8 @@ namespace ScanSync.Tests
             CommunicationManager loaded = Manager(DetailsWindow());
             loaded.LoadItemsFromFile(m_sFile);
 
-            Assert.Equal(3, loaded.RecordList.Count);
+            Assert.Equal(4, loaded.RecordList.Count);
+            Assert.Equal(Line("^999999"), loaded.RecordList[0].BadRecordData);
             Assert.Equal(saved.RecordList.ConvertAll(Describe), loaded.RecordList.ConvertAll(Describe));
             Assert.Equal(Rows(saved.dataSet.Tables["ListTable"]), Rows(loaded.dataSet.Tables["ListTable"]));
             Assert.Equal(Rows(saved.dataSet.Tables["ScanTable"]), Rows(loaded.dataSet.Tables["ScanTable"]));

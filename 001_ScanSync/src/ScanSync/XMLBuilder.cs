@@ -179,7 +179,7 @@ namespace ScanSync
         {
             // Any existing file at XMLFile is overwritten.
             XmlTextWriter textWriter = new XmlTextWriter(m_sXMLFile, Encoding.UTF8);
-            string sOrdNum = string.Empty;
+            string sOrdNum = null;
             textWriter.WriteStartDocument();
             textWriter.WriteComment("BinStock Order");
             textWriter.WriteStartElement("Orders");
