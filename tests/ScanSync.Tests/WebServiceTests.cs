@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Reflection;
 using ScanSync.Properties;
 using Xunit;
 using static ScanSync.Tests.TestSupport;
@@ -5,13 +8,65 @@ using static ScanSync.Tests.TestSupport;
 namespace ScanSync.Tests
 {
     /// <summary>
-    /// Look-ups on the web service stand-in (stubs/scanservice.py), reached through http_proxy.
+    /// Look-ups and the Web menu's jobs on the web service stand-in (stubs/scanservice.py), reached
+    /// through http_proxy.
     /// </summary>
-    public class WebServiceTests
+    public class WebServiceTests : IDisposable
     {
+        private readonly string m_sFile = Path.GetTempFileName();
+
         public WebServiceTests()
         {
             ResetSettings();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(m_sFile);
+        }
+
+        /// <summary>
+        /// A WebCall as the Web menu makes it, to the address Form1 builds.
+        /// </summary>
+        private static WebCall Web()
+        {
+            string sUrl = (string)typeof(Form1).GetProperty("ServiceUrl", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            return new WebCall(sUrl, "vmi", Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
+        }
+
+        /// <summary>
+        /// Saves a send file of two orders, one for each customer.
+        /// </summary>
+        private void SaveTwoOrders()
+        {
+            XMLBuilder xb = new XMLBuilder();
+            xb.XMLFile = m_sFile;
+            xb.SendList = Sync(Manager(DetailsWindow()), Line("P1"), Line("^IX1$L1$5$A"), Line("P2"), Line("^IX1$$$B"));
+            xb.CreateSendFile();
+        }
+
+        [Fact]
+        public void SendOrdersDeliversTheSendFileAndTheServiceCountsItsOrders()
+        {
+            SaveTwoOrders();
+
+            Assert.Contains("\"orders\": 2", Web().submitOrders(m_sFile));
+            string sKept = Path.Combine(Environment.GetEnvironmentVariable("SCANSERVICE_DIR") ?? "/tmp/scanservice", Path.GetFileName(m_sFile));
+            Assert.Equal(File.ReadAllText(m_sFile), File.ReadAllText(sKept));
+        }
+
+        [Fact]
+        public void PostSendFileReturnsTheServiceReplyDocument()
+        {
+            SaveTwoOrders();
+
+            Assert.Equal("2", Web().PostXMLTransaction(m_sFile).SelectSingleNode("/Reply/Orders").InnerText);
+        }
+
+        [Fact]
+        public void CheckVersionReturnsTheServiceVersion()
+        {
+            Assert.Contains("\"version\": \"1.0.0.0\"", Web().getVersion());
         }
 
         [Fact]
