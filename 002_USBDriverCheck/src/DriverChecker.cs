@@ -68,12 +68,13 @@ namespace USBDriverCheck
                 try
                 {
                     LoadUSBDrivers();
-                    // Set only after the installer exits without an exception, so a failed start
+                    // Set only after the installer exits with code 0, so a failed start or install
                     // leaves the flag false and the next run tries again.
                     key.SetValue("DriverInstalled", "true");
                 }
                 catch (Exception ex)
                 {
+                    key.Close();
                     Exception exception = new Exception(ex.Message);
                     throw exception;
                 }
@@ -94,10 +95,18 @@ namespace USBDriverCheck
             System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
             psi.FileName = driversFolder;
 
-            System.Diagnostics.Process addDriversProcess = System.Diagnostics.Process.Start(psi);
-            addDriversProcess.WaitForInputIdle();
+            using (System.Diagnostics.Process addDriversProcess = System.Diagnostics.Process.Start(psi))
+            {
+                addDriversProcess.WaitForInputIdle();
 
-            addDriversProcess.WaitForExit();
+                addDriversProcess.WaitForExit();
+                // A failed or cancelled install exits with a code other than 0.
+                if (addDriversProcess.ExitCode != 0)
+                {
+                    Exception exception = new Exception("USB Drivers Installer exited with code " + addDriversProcess.ExitCode);
+                    throw exception;
+                }
+            }
         }
     }
 }
