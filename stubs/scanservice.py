@@ -6,8 +6,10 @@ http_proxy, so a request arrives with the full service address as its path. It a
 WebCall sends: a form field `vmi` holding JSON with requestType getInvn, getBin, getVersion or
 submitOrders, and a text/xml POST of a send file. Inventory and bin records and the version come
 from scanservice_data.json beside it. Posted send files are kept in SCANSERVICE_DIR
-(/tmp/scanservice by default). It checks no password.
+(/tmp/scanservice by default). It checks no password. Like a web server with compression on, it
+gzips a reply when the request's Accept-Encoding allows gzip.
 """
+import gzip
 import json
 import os
 import sys
@@ -67,6 +69,9 @@ class Handler(BaseHTTPRequestHandler):
         data = text.encode("utf-8")
         self.send_response(status)
         self.send_header("Content-Type", content_type)
+        if "gzip" in self.headers.get("Accept-Encoding", ""):
+            data = gzip.compress(data)
+            self.send_header("Content-Encoding", "gzip")
         self.send_header("Content-Length", str(len(data)))
         self.end_headers()
         self.wfile.write(data)

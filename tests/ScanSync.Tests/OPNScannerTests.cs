@@ -9,7 +9,7 @@ namespace ScanSync.Tests
     public class OPNScannerTests
     {
         [Fact]
-        public void OPNstartWithTheStandInScannerIsRefusedByTheLicenceCheck()
+        public void OPNstartWithTheStandInScannerIsRefusedByTheLicenceCheckAndKeepsTheScans()
         {
             ResetSettings();
             string sFile = Path.GetTempFileName();
@@ -24,6 +24,7 @@ namespace ScanSync.Tests
 
                 Assert.Contains("Device ID: OPN-TEST-42 is not registered!", rtb.Text);
                 Assert.Empty(cm.RecordList);
+                Assert.Equal(2, File.ReadAllLines(sFile).Length);
             }
             finally
             {

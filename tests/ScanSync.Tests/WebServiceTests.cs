@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using ScanSync.Properties;
 using Xunit;
@@ -25,6 +26,11 @@ namespace ScanSync.Tests
             File.Delete(m_sFile);
         }
 
+        private static string KeepDir
+        {
+            get { return Environment.GetEnvironmentVariable("SCANSERVICE_DIR") ?? "/tmp/scanservice"; }
+        }
+
         /// <summary>
         /// A WebCall as the Web menu makes it, to the address Form1 builds.
         /// </summary>
@@ -35,13 +41,13 @@ namespace ScanSync.Tests
         }
 
         /// <summary>
-        /// Saves a send file of two orders, one for each customer.
+        /// Saves a send file of two orders, one for each customer, the second with an accented PO.
         /// </summary>
         private void SaveTwoOrders()
         {
             XMLBuilder xb = new XMLBuilder();
             xb.XMLFile = m_sFile;
-            xb.SendList = Sync(Manager(DetailsWindow()), Line("P1"), Line("^IX1$L1$5$A"), Line("P2"), Line("^IX1$$$B"));
+            xb.SendList = Sync(Manager(DetailsWindow()), Line("P1"), Line("^IX1$L1$5$A"), Line("P\u00D62"), Line("^IX1$$$B"));
             xb.CreateSendFile();
         }
 
@@ -51,7 +57,7 @@ namespace ScanSync.Tests
             SaveTwoOrders();
 
             Assert.Contains("\"orders\": 2", Web().submitOrders(m_sFile));
-            string sKept = Path.Combine(Environment.GetEnvironmentVariable("SCANSERVICE_DIR") ?? "/tmp/scanservice", Path.GetFileName(m_sFile));
+            string sKept = Path.Combine(KeepDir, Path.GetFileName(m_sFile));
             Assert.Equal(File.ReadAllText(m_sFile), File.ReadAllText(sKept));
         }
 
@@ -61,6 +67,8 @@ namespace ScanSync.Tests
             SaveTwoOrders();
 
             Assert.Equal("2", Web().PostXMLTransaction(m_sFile).SelectSingleNode("/Reply/Orders").InnerText);
+            string sPosted = Directory.GetFiles(KeepDir, "posted-*.xml").Max();
+            Assert.Contains("<PONumber>P\u00D62</PONumber>", File.ReadAllText(sPosted));
         }
 
         [Fact]

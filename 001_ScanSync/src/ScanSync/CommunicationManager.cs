@@ -248,6 +248,7 @@ namespace ScanSync
             m_dataBits = "8";
             m_portName = "COM8";
             m_displayWindow = rtb;
+            CreateDatasetSchema();
 
             //Subscribe to the DataReceived Event
             comPort.DataReceived += new SerialDataReceivedEventHandler(comPort_DataReceived);
@@ -372,7 +373,7 @@ namespace ScanSync
             m_NewRecordList.Clear();
             DisplayData(MessageType.Normal, "Starting Data Transfer at " + DateTime.Now + "\r\n");
 
-            GetOPNData();
+            bool bRead = GetOPNData();
             BuildData();
 
             // Bad lines were already appended to RecordList by BuildData. Returning here only
@@ -389,6 +390,9 @@ namespace ScanSync
                     "To clear all data in the OPN Scanner press and hold the small button for at least 6 seconds.", "Problem Has Occured", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
+
+            // Scans that were not read stay on the scanner.
+            if (!bRead) return;
 
             // After Getting Data from OPN clear the scan data
             int err = Opticon.csp2.ClearData();
@@ -422,7 +426,7 @@ namespace ScanSync
         }
 
 
-        public void GetOPNData()
+        public bool GetOPNData()
         {
             // Setup access to OPN
             int bResult;
@@ -432,7 +436,7 @@ namespace ScanSync
             if (bResult != 0)
             {
                 DisplayData(MessageType.Error, "Request response failed!\r\n");
-                return;
+                return false;
             }
 
             // Set maximum barcode length to 60 characters
@@ -444,7 +448,7 @@ namespace ScanSync
             if (bResult != 0)
             {
                 DisplayData(MessageType.Error, "Setting Barcode Max Length Failed!\r\n");
-                return;
+                return false;
             }
 
 
@@ -455,7 +459,7 @@ namespace ScanSync
             if (bResult != 0)
             {
                 DisplayData(MessageType.Error, "Start Polling failed!\r\n");
-                return;
+                return false;
             }
 
             // Enable polling
@@ -463,7 +467,7 @@ namespace ScanSync
             if (bResult != 0)
             {
                 DisplayData(MessageType.Error, "Enable Polling failed!\r\n");
-                return;
+                return false;
             }
 
             // Disable polling
@@ -472,7 +476,7 @@ namespace ScanSync
             {
                 System.Diagnostics.Trace.WriteLine(" Fail!");
                 DisplayData(MessageType.Error, "Disable Polling failed!\r\n");
-                return;
+                return false;
             }
 
             // Stop polling
@@ -480,7 +484,7 @@ namespace ScanSync
             if (bResult != 0)
             {
                 DisplayData(MessageType.Error, "Stop Polling failed!\r\n");
-                return;
+                return false;
             }
 
             // Check if Device ID is registered
@@ -492,7 +496,7 @@ namespace ScanSync
             {
                 sMsg = "Device ID: " + sDevice + " is not registered!\r\n";
                 DisplayData(MessageType.Error, sMsg);
-                return;
+                return false;
             }
             DisplayData(MessageType.Incoming, "Device ID: " + sDevice + "\r\n");
 
@@ -511,12 +515,12 @@ namespace ScanSync
             if (bResult < 0)
             {
                 DisplayData(MessageType.Error, "Data Available failed!\r\n");
-                return;
+                return false;
             }
             else if (bResult == 0)
             {
                 DisplayData(MessageType.Warning, "No Data Available!\r\n");
-                return;
+                return false;
             }
 
             // There is data so lets request it
@@ -555,7 +559,7 @@ namespace ScanSync
             if (bResult < 0)
             {
                 DisplayData(MessageType.Warning, "Read Data failed!\r\n");
-                return;
+                return false;
             }
 
             int nPackets = bResult;
@@ -570,12 +574,13 @@ namespace ScanSync
                 // CreateRecords splits on.
                 s = packet.strBarData.PadRight(100);
                 s += ",      1,";
-                sd = packet.dtTimestamp.ToString("hh:mm:ss,MM/dd/yyyy");
+                sd = packet.dtTimestamp.ToString("HH:mm:ss,MM/dd/yyyy");
                 s += sd;
                 m_sb.AppendLine(s);
                 DisplayData(MessageType.Outgoing, s+ "\r\n" );
             }
 
+            return true;
         }
         #endregion
 
@@ -894,6 +899,7 @@ namespace ScanSync
             catch
             {
                 Exception ex = new Exception("Error updating unique number!");
+                throw ex;
             }
         }
 

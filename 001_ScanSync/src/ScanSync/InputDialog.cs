@@ -58,6 +58,7 @@ namespace ScanSync
             // The text is copied back even on Cancel, so callers must check the result before
             // using value.
             value = textBox.Text.Trim();
+            form.Dispose();
             return dialogResult;
         } 
     }

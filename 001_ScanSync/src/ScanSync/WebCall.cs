@@ -71,7 +71,7 @@ namespace ScanSync
                try
                {
                       //post the xml as bytes
-                      byte[] stb = System.Text.Encoding.ASCII.GetBytes(xmlIn.InnerXml);
+                      byte[] stb = System.Text.Encoding.UTF8.GetBytes(xmlIn.InnerXml);
 
                       
                       req.Method = "POST";
@@ -142,6 +142,7 @@ namespace ScanSync
 
             objRequest.Headers.Add("Accept-Language:en-US");
             objRequest.Headers.Add("Accept-Encoding:gzip, deflate");
+            objRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             objRequest.Headers.Add("Pragma:no-cache");
 
             objRequest.Accept = "image/jpeg, application/x-ms-application, image/gif, application/xaml+xml, image/pjpeg, application/x-ms-xbap, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, application/x-shockwave-flash, */*";

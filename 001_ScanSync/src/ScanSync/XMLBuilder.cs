@@ -133,7 +133,7 @@ namespace ScanSync
             xmldoc.Load(m_sXMLFile);
             UserEmail = xmldoc.GetElementsByTagName("UserEmail")[0].ChildNodes[0].Value;
             Host = xmldoc.GetElementsByTagName("Host")[0].ChildNodes[0].Value;
-            Port = Convert.ToInt16( xmldoc.GetElementsByTagName("Port")[0].ChildNodes[0].Value);
+            Port = Convert.ToInt32( xmldoc.GetElementsByTagName("Port")[0].ChildNodes[0].Value);
             UName = xmldoc.GetElementsByTagName("UName")[0].ChildNodes[0].Value;
             PassWord = xmldoc.GetElementsByTagName("PassWord")[0].ChildNodes[0].Value;
         }
