@@ -85,15 +85,15 @@ namespace USBDriverCheck
 
         static void LoadUSBDrivers()
         {
-            string driversFolder = System.Reflection.Assembly.GetEntryAssembly().Location;
+            string installerPath = System.Reflection.Assembly.GetEntryAssembly().Location;
 
             //Strip out the filename for the executable so we can add the installer's file name
-            driversFolder = System.IO.Path.GetDirectoryName(driversFolder);
+            installerPath = System.IO.Path.GetDirectoryName(installerPath);
             // The installer must sit in the same folder as the entry executable.
-            driversFolder += @"\USB Drivers Installer.exe";
+            installerPath += @"\USB Drivers Installer.exe";
 
             System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
-            psi.FileName = driversFolder;
+            psi.FileName = installerPath;
 
             using (System.Diagnostics.Process addDriversProcess = System.Diagnostics.Process.Start(psi))
             {

@@ -59,11 +59,11 @@ namespace ScanSync.Tests
         {
             XMLBuilder xb = new XMLBuilder();
             xb.XMLFile = m_sFile;
-            xb.CreateSMPTXml("orders@example.com", "smtp.example.com", 587, "mailer", "p&ss<1>");
+            xb.CreateSMTPXml("orders@example.com", "smtp.example.com", 587, "mailer", "p&ss<1>");
             string sUserEmail = "", sHost = "", sUName = "", sPassWord = "";
             int nPort = 25;
 
-            xb.ReadSMPTXml(ref sUserEmail, ref sHost, ref nPort, ref sUName, ref sPassWord);
+            xb.ReadSMTPXml(ref sUserEmail, ref sHost, ref nPort, ref sUName, ref sPassWord);
 
             Assert.Equal(new object[] { "orders@example.com", "smtp.example.com", 587, "mailer", "p&ss<1>" },
                 new object[] { sUserEmail, sHost, nPort, sUName, sPassWord });

@@ -334,13 +334,13 @@ namespace ScanSync
             // The serial link is released before the CSP2 library opens a port.
             ClosePort();
 
-            int bResult = 0;
+            int nResult = 0;
             try
             {
                 // A CSP2 result of 0 is treated as success. Any other value, or an exception,
                 // falls back to probing every port.
-                bResult = Opticon.csp2.Init(Convert.ToInt16(Properties.Settings.Default.OPNPortNum));
-                if (bResult == 0) bResult = Opticon.csp2.Interrogate();
+                nResult = Opticon.csp2.Init(Convert.ToInt16(Properties.Settings.Default.OPNPortNum));
+                if (nResult == 0) nResult = Opticon.csp2.Interrogate();
             }
             catch (Exception ex)
             {
@@ -355,7 +355,7 @@ namespace ScanSync
                 }
             }
 
-            if(bResult!=0)
+            if(nResult!=0)
             {
                 try
                 {
@@ -429,11 +429,11 @@ namespace ScanSync
         public bool GetOPNData()
         {
             // Setup access to OPN
-            int bResult;
+            int nResult;
             string sMsg = string.Empty;
-            bResult = Opticon.csp2.SetDebugMode(1);
-            bResult = Opticon.csp2.Interrogate();
-            if (bResult != 0)
+            nResult = Opticon.csp2.SetDebugMode(1);
+            nResult = Opticon.csp2.Interrogate();
+            if (nResult != 0)
             {
                 DisplayData(MessageType.Error, "Request response failed!\r\n");
                 return false;
@@ -442,10 +442,10 @@ namespace ScanSync
             // Set maximum barcode length to 60 characters
             // This is arbitrary- I picked out some long barcodes
             // to see what their length was
-            byte[] data190 = new byte[]{0x3C};
+            byte[] maxLengthData = new byte[]{0x3C};
             // Parameter 34 is "Max Barcode Len" in the Description table, and 0x3C is 60.
-            bResult = Opticon.csp2.SetParam(34, data190, 1);
-            if (bResult != 0)
+            nResult = Opticon.csp2.SetParam(34, maxLengthData, 1);
+            if (nResult != 0)
             {
                 DisplayData(MessageType.Error, "Setting Barcode Max Length Failed!\r\n");
                 return false;
@@ -454,25 +454,25 @@ namespace ScanSync
 
             // Mentioned in sample software- 
             // don't make any other library calls while polling
-            bResult = Opticon.csp2.StartPolling(new Opticon.csp2.csp2CallBackFunction(this.CallbackFunction));
+            nResult = Opticon.csp2.StartPolling(new Opticon.csp2.csp2CallBackFunction(this.CallbackFunction));
             // StartPolling registers CallbackFunction, which only writes a trace line.
-            if (bResult != 0)
+            if (nResult != 0)
             {
                 DisplayData(MessageType.Error, "Start Polling failed!\r\n");
                 return false;
             }
 
             // Enable polling
-            bResult = Opticon.csp2.EnablePolling();
-            if (bResult != 0)
+            nResult = Opticon.csp2.EnablePolling();
+            if (nResult != 0)
             {
                 DisplayData(MessageType.Error, "Enable Polling failed!\r\n");
                 return false;
             }
 
             // Disable polling
-            bResult = Opticon.csp2.DisablePolling();
-            if (bResult != 0)
+            nResult = Opticon.csp2.DisablePolling();
+            if (nResult != 0)
             {
                 System.Diagnostics.Trace.WriteLine(" Fail!");
                 DisplayData(MessageType.Error, "Disable Polling failed!\r\n");
@@ -480,8 +480,8 @@ namespace ScanSync
             }
 
             // Stop polling
-            bResult = Opticon.csp2.StopPolling();
-            if (bResult != 0)
+            nResult = Opticon.csp2.StopPolling();
+            if (nResult != 0)
             {
                 DisplayData(MessageType.Error, "Stop Polling failed!\r\n");
                 return false;
@@ -489,7 +489,7 @@ namespace ScanSync
 
             // Check if Device ID is registered
             string sDevice;
-            bResult = Opticon.csp2.GetDeviceId(out sDevice);
+            nResult = Opticon.csp2.GetDeviceId(out sDevice);
             bool b = OPNLicense.CheckLicense(sDevice);
             // An unregistered device ID ends the read before any scan line is put in m_sb.
             if (b == false)
@@ -509,15 +509,15 @@ namespace ScanSync
             DisplayData(MessageType.Incoming, string.Format("Software version: {0}", sb) + "\r\n");
 
             // See if there's any scan data to process
-            bResult = Opticon.csp2.DataAvailable();
+            nResult = Opticon.csp2.DataAvailable();
             // A negative result is a failure, 0 means no scans, and a positive result means there
             // is data to read.
-            if (bResult < 0)
+            if (nResult < 0)
             {
                 DisplayData(MessageType.Error, "Data Available failed!\r\n");
                 return false;
             }
-            else if (bResult == 0)
+            else if (nResult == 0)
             {
                 DisplayData(MessageType.Warning, "No Data Available!\r\n");
                 return false;
@@ -537,7 +537,7 @@ namespace ScanSync
             if (bytesRead > 0)
             {
                 data = new byte[bytesRead];
-                bResult = Opticon.csp2.ReadRawData(data, bytesRead);
+                nResult = Opticon.csp2.ReadRawData(data, bytesRead);
                 for (int j = 0; j < bytesRead; ++j)
                 {
                     if (j % 16 == 0)
@@ -555,20 +555,20 @@ namespace ScanSync
 
             // On success ReadData returns the packet count, which bounds the GetPacket index
             // below.
-            bResult = Opticon.csp2.ReadData();
-            if (bResult < 0)
+            nResult = Opticon.csp2.ReadData();
+            if (nResult < 0)
             {
                 DisplayData(MessageType.Warning, "Read Data failed!\r\n");
                 return false;
             }
 
-            int nPackets = bResult;
+            int nPackets = nResult;
             DisplayData(MessageType.Normal, "*** Raw Scan Data ***\r\n");
             string s, sd;
             for (int i = 0; i < nPackets; ++i)
             {
                 Opticon.csp2.BarCodeDataPacket packet;
-                bResult = Opticon.csp2.GetPacket(out packet, i);
+                nResult = Opticon.csp2.GetPacket(out packet, i);
                 // Each packet becomes one line: the barcode padded to 100 characters, a fixed
                 // field of 1, then the time and date. AppendLine ends it with "\r\n", which
                 // CreateRecords splits on.

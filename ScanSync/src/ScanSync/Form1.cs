@@ -271,14 +271,14 @@ namespace ScanSync
                 int nPort = 25;
                 string sUName = string.Empty;
                 string sPassWord = string.Empty;
-                if (File.Exists(xb.XMLFile)) xb.ReadSMPTXml(ref sUserEmail, ref sHost, ref nPort, ref sUName, ref sPassWord);
+                if (File.Exists(xb.XMLFile)) xb.ReadSMTPXml(ref sUserEmail, ref sHost, ref nPort, ref sUName, ref sPassWord);
                 string sPort = nPort.ToString();
                 if (InputDialog.InputBox("SMTP Settings", "User Email:", ref sUserEmail, false) != DialogResult.OK) return;
                 if (InputDialog.InputBox("SMTP Settings", "Host:", ref sHost, false) != DialogResult.OK) return;
                 if (InputDialog.InputBox("SMTP Settings", "Port:", ref sPort, false) != DialogResult.OK) return;
                 if (InputDialog.InputBox("SMTP Settings", "User Name:", ref sUName, false) != DialogResult.OK) return;
                 if (InputDialog.InputBox("SMTP Settings", "Password:", ref sPassWord, true) != DialogResult.OK) return;
-                xb.CreateSMPTXml(sUserEmail, sHost, Convert.ToInt32(sPort), sUName, sPassWord);
+                xb.CreateSMTPXml(sUserEmail, sHost, Convert.ToInt32(sPort), sUName, sPassWord);
             });
         }
         #endregion

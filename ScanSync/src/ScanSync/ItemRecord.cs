@@ -32,7 +32,7 @@ namespace ScanSync
         string m_sBadRecord = string.Empty;
         string m_sCodeType = string.Empty;
         string m_sOrdPrefix = string.Empty;
-        string m_iOrdNum = string.Empty;
+        string m_sOrdNum = string.Empty;
         string m_sBinRef = string.Empty;
         string m_sSellDesc = string.Empty;
 
@@ -73,8 +73,8 @@ namespace ScanSync
 
         public string OrdNum
         {
-            get { return m_iOrdNum; }
-            set { m_iOrdNum = value; }
+            get { return m_sOrdNum; }
+            set { m_sOrdNum = value; }
         }
 
         public string CodeType
@@ -369,11 +369,11 @@ namespace ScanSync
             // build with a new version number therefore calls a different page.
             string _sBaseUrl = "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php";
             WebCall _webDb = new WebCall(_sBaseUrl, "vmi", _sTbeUname, "TBEBIN", "YOUR_PASSWORD");
-            string _p1 = _webDb.getInvn(sInvnCode);
+            string _sReply = _webDb.getInvn(sInvnCode);
 
             // The reply must be a JSON object with "success" and "data". If either is missing, or
             // the decoder returns null, an exception is thrown and the record becomes bad.
-            Hashtable _qr = (Hashtable)Procurios.Public.JSON.JsonDecode(_p1);
+            Hashtable _qr = (Hashtable)Procurios.Public.JSON.JsonDecode(_sReply);
             string _success = _qr["success"].ToString();
             Hashtable _dataRow = (Hashtable)_qr["data"];
             
@@ -417,9 +417,9 @@ namespace ScanSync
             string _sTbeUname = Settings.Default.TBEUname;
             string _sBaseUrl = "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php";
             WebCall _webDb = new WebCall(_sBaseUrl, "vmi", _sTbeUname, "TBEBIN", "YOUR_PASSWORD");
-            string _p1 = _webDb.getBin(sBinCode);
+            string _sReply = _webDb.getBin(sBinCode);
             
-            Hashtable _qr = (Hashtable)Procurios.Public.JSON.JsonDecode(_p1);
+            Hashtable _qr = (Hashtable)Procurios.Public.JSON.JsonDecode(_sReply);
             string _success = _qr["success"].ToString();
             Hashtable _dataRow = (Hashtable)_qr["data"];
             

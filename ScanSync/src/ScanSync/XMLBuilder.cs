@@ -114,7 +114,7 @@ namespace ScanSync
         
         #endregion
 
-        #region ReadSMPTXml
+        #region ReadSMTPXml
 
         /// <summary>
         /// Reading SMTP settings from XML files
@@ -124,7 +124,7 @@ namespace ScanSync
         /// <param name="Port"></param>
         /// <param name="UName"></param>
         /// <param name="PassWord"></param>        
-        public void ReadSMPTXml(ref string UserEmail, ref string Host, ref int Port, ref string UName, ref string PassWord)
+        public void ReadSMTPXml(ref string UserEmail, ref string Host, ref int Port, ref string UName, ref string PassWord)
         {
             XmlDocument xmldoc = new XmlDocument();
             xmldoc.XmlResolver = null;
@@ -140,7 +140,7 @@ namespace ScanSync
         
         #endregion
 
-        #region CreateSMPTXml
+        #region CreateSMTPXml
 
         /// <summary>
         /// Writing SMTP settings to XML files
@@ -150,9 +150,9 @@ namespace ScanSync
         /// <param name="Port"></param>
         /// <param name="UName"></param>
         /// <param name="PassWord"></param>
-        public void CreateSMPTXml(string UserEmail, string Host, int Port, string UName, string PassWord)
+        public void CreateSMTPXml(string UserEmail, string Host, int Port, string UName, string PassWord)
         {
-            // These element names must match the ones ReadSMPTXml looks up. Any existing file at
+            // These element names must match the ones ReadSMTPXml looks up. Any existing file at
             // XMLFile is overwritten.
             XmlTextWriter textWriter = new XmlTextWriter(m_sXMLFile, Encoding.UTF8);
             textWriter.WriteStartDocument();
@@ -169,7 +169,7 @@ namespace ScanSync
             textWriter.Close();
         }
         
-        #endregion CreateSMPTXml
+        #endregion CreateSMTPXml
 
         #region CreateSendFile
         /// <summary>
