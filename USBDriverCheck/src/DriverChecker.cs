@@ -40,8 +40,7 @@ namespace USBDriverCheck
             {
                 // A missing value reads as "false", so the installer runs; text other than
                 // true/false makes Convert.ToBoolean throw, which Main reports.
-                object installKeyValue = key.GetValue("DriverInstalled", "false");
-                string keyValue = installKeyValue.ToString();
+                string keyValue = key.GetValue("DriverInstalled", "false").ToString();
 
                 if (keyValue != null)
                 {
@@ -58,8 +57,7 @@ namespace USBDriverCheck
                 }
                 catch (Exception ex)
                 {
-                    Exception exception = new Exception(ex.Message);
-                    throw exception;
+                    throw new Exception(ex.Message);
                 }
             }
 
@@ -75,8 +73,7 @@ namespace USBDriverCheck
                 catch (Exception ex)
                 {
                     key.Close();
-                    Exception exception = new Exception(ex.Message);
-                    throw exception;
+                    throw new Exception(ex.Message);
                 }
             }
 
@@ -103,8 +100,7 @@ namespace USBDriverCheck
                 // A failed or cancelled install exits with a code other than 0.
                 if (addDriversProcess.ExitCode != 0)
                 {
-                    Exception exception = new Exception("USB Drivers Installer exited with code " + addDriversProcess.ExitCode);
-                    throw exception;
+                    throw new Exception("USB Drivers Installer exited with code " + addDriversProcess.ExitCode);
                 }
             }
         }

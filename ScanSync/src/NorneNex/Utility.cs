@@ -27,8 +27,7 @@ namespace NorneNex
             {
                 // Any failure, such as a stored value that is not numeric, reaches callers only as
                 // this one message.
-                Exception ex = new Exception("GetUniqueNumber Failed!");
-                throw ex;
+                throw new Exception("GetUniqueNumber Failed!");
             }
         }
         #endregion
@@ -99,8 +98,7 @@ namespace NorneNex
             }
             catch (Exception ex)
             {
-                Exception _ex = new Exception(ex.Message);
-                throw _ex;
+                throw new Exception(ex.Message);
             }
             int iNum = Convert.ToInt32(sNum);
             iNum++;

@@ -289,8 +289,7 @@ namespace ScanSync
                 // The error text is shown here. The rethrown exception carries none, so callers
                 // only learn that opening failed.
                 DisplayData(MessageType.Error, ex.Message + "\r\n");
-                Exception z = new Exception();
-                throw z;
+                throw new Exception();
             }
         }
 
@@ -421,8 +420,7 @@ namespace ScanSync
                 }
             }
             // Reached when no port answered. Callers treat the throw as a port failure.
-            Exception ex = new Exception();
-            throw ex;
+            throw new Exception();
         }
 
 
@@ -564,7 +562,7 @@ namespace ScanSync
 
             int nPackets = nResult;
             DisplayData(MessageType.Normal, "*** Raw Scan Data ***\r\n");
-            string s, sd;
+            string s;
             for (int i = 0; i < nPackets; ++i)
             {
                 Opticon.csp2.BarCodeDataPacket packet;
@@ -574,8 +572,7 @@ namespace ScanSync
                 // CreateRecords splits on.
                 s = packet.strBarData.PadRight(100);
                 s += ",      1,";
-                sd = packet.dtTimestamp.ToString("HH:mm:ss,MM/dd/yyyy");
-                s += sd;
+                s += packet.dtTimestamp.ToString("HH:mm:ss,MM/dd/yyyy");
                 m_sb.AppendLine(s);
                 DisplayData(MessageType.Outgoing, s+ "\r\n" );
             }
@@ -594,8 +591,7 @@ namespace ScanSync
             }
             catch (Exception ex)
             {
-                Exception ex1 = new Exception(ex.Message);
-                throw ex1;
+                throw new Exception(ex.Message);
             }
 
             XmlNodeList list = null;
@@ -857,8 +853,7 @@ namespace ScanSync
             }
             catch
             {
-                Exception ex = new Exception("Error getting unique order number!");
-                throw ex;
+                throw new Exception("Error getting unique order number!");
             }
 
             // Convert.ToInt32 throws on non-numeric text, and that exception leaves this method
@@ -898,8 +893,7 @@ namespace ScanSync
             }
             catch
             {
-                Exception ex = new Exception("Error updating unique number!");
-                throw ex;
+                throw new Exception("Error updating unique number!");
             }
         }
 

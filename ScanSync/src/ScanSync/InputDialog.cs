@@ -22,7 +22,7 @@ namespace ScanSync
             label.Text = promptText;
             // With pw set, typed characters show as asterisks, but the text is still returned in
             // full.
-            if (pw) textBox.PasswordChar = Convert.ToChar("*");
+            if (pw) textBox.PasswordChar = '*';
             textBox.Text = value;
 
             buttonOk.Text = "OK";

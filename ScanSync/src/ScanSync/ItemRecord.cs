@@ -188,8 +188,7 @@ namespace ScanSync
             if (sFirstChar != "^")
                 return false;
 
-            int iDollarSignPos = -1;
-            iDollarSignPos = sCode.IndexOf('$');
+            int iDollarSignPos = sCode.IndexOf('$');
 
             if (iDollarSignPos == -1)
                 return false;
@@ -382,8 +381,7 @@ namespace ScanSync
             // records the scan as bad.
             if (_success != "True")
             {
-                Exception ex = new Exception("Web Call Failed for Inventory Code: " + sInvnCode);
-                throw ex;
+                throw new Exception("Web Call Failed for Inventory Code: " + sInvnCode);
             }
             else
             {
@@ -426,8 +424,7 @@ namespace ScanSync
             #endregion
             if (_success != "True")
             {
-                Exception ex = new Exception("Web Call Failed for Bin Code " + sBinCode);
-                throw ex;
+                throw new Exception("Web Call Failed for Bin Code " + sBinCode);
             }
             else
             {

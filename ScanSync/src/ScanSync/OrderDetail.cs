@@ -148,14 +148,12 @@ namespace ScanSync
 		{
 			// The line number is always printed, showing 0 when never set.
 			element.AddText(m_iLineNumber.ToString(),0,0,50);
-			string sValue = m_sPartNum;
 			// An empty part number adds no text to the row.
-			if (sValue != "")
+			if (m_sPartNum != "")
 			{
 				element.AddText(m_sPartNum,0,50,200);
 			}
-			sValue = m_sAltPartNum;
-			if (sValue != "")
+			if (m_sAltPartNum != "")
 			{
 				element.AddText(m_sAltPartNum,0,50,200);
 			}

@@ -95,9 +95,8 @@ namespace ScanSync
                            readerResp = new XmlTextReader(respStream);
 
                            //load the web response into an XmlDocument
-                           XmlDocument tempRetInfo = new XmlDocument();
-                           tempRetInfo.Load(readerResp);
-                           retInfo = tempRetInfo;
+                           retInfo = new XmlDocument();
+                           retInfo.Load(readerResp);
 
                            readerResp.Close();
                        }
@@ -250,8 +249,7 @@ namespace ScanSync
                // Shows the error to the user, then rethrows with only the message, so callers
                // still see the failure but lose the stack trace.
                MessageBox.Show(exc.Message + "\r\n" + exc.StackTrace);
-               Exception exc1 = new Exception(exc.Message);
-               throw exc1;
+               throw new Exception(exc.Message);
            }
        }
    }

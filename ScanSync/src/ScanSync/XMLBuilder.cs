@@ -232,7 +232,7 @@ namespace ScanSync
                 textWriter.WriteElementString("CodeType", rec.CodeType);
                 textWriter.WriteElementString("BinRef", rec.BinRef);
                 textWriter.WriteEndElement();
-                sOrdNum = rec.OrdNum.ToString();
+                sOrdNum = rec.OrdNum;
             }
             // Closes the last open Order, or Orders itself when SendList is empty.
             // WriteEndDocument then closes whatever is still open.
