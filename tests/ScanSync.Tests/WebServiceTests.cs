@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ScanSync.Properties;
 using Xunit;
 using static ScanSync.Tests.TestSupport;
@@ -32,12 +31,11 @@ namespace ScanSync.Tests
         }
 
         /// <summary>
-        /// A WebCall as the Web menu makes it, to the address Form1 builds.
+        /// A WebCall as the Web menu makes it, to the service address.
         /// </summary>
         private static WebCall Web()
         {
-            string sUrl = (string)typeof(Form1).GetProperty("ServiceUrl", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            return new WebCall(sUrl, "vmi", Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
+            return new WebCall(WebCall.ServiceUrl, "vmi", Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Printing;
@@ -23,14 +22,6 @@ namespace ScanSync
             m_comm.SyncStart += new CommunicationManager.SyncStartEvent(comm_SyncStart);
             dgvOrders.DataSource = m_comm.dataSet.Tables["ListTable"];
             dgvScans.DataSource = m_comm.dataSet.Tables["ScanTable"];
-        }
-
-        /// <summary>
-        /// The service address, built as ItemRecord builds it
-        /// </summary>
-        private static string ServiceUrl
-        {
-            get { return "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php"; }
         }
 
         #region helpers
@@ -211,7 +202,7 @@ namespace ScanSync
                 string sPassword = string.Empty;
                 if (InputDialog.InputBox("Send Orders", "User name:", ref sUser, false) != DialogResult.OK) return;
                 if (InputDialog.InputBox("Send Orders", "Password:", ref sPassword, true) != DialogResult.OK) return;
-                WebCall web = new WebCall(ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, sUser, sPassword);
+                WebCall web = new WebCall(WebCall.ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, sUser, sPassword);
                 ShowReply(web.submitOrders(sFile));
             });
         }
@@ -222,7 +213,7 @@ namespace ScanSync
             {
                 string sFile = ChooseFile(new OpenFileDialog());
                 if (sFile == null) return;
-                WebCall web = new WebCall(ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
+                WebCall web = new WebCall(WebCall.ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
                 XmlDocument reply = web.PostXMLTransaction(sFile);
                 ShowReply(reply == null ? "No reply" : reply.OuterXml);
             });
@@ -232,7 +223,7 @@ namespace ScanSync
         {
             RunJob(delegate
             {
-                WebCall web = new WebCall(ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
+                WebCall web = new WebCall(WebCall.ServiceUrl, "vmi", Properties.Settings.Default.TBEUname, "TBEBIN", "YOUR_PASSWORD");
                 ShowReply("Version: " + web.getVersion());
             });
         }

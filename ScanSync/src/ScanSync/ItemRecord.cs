@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ScanSync.Properties;
 using Printing;
-using System.Reflection;
 using Procurios.Public;
 using System.Collections;
 using NortaTia;
@@ -364,9 +363,7 @@ namespace ScanSync
             string sInvnCode = sRecord.Substring(0, 7);
             #region set up web request stuff
             string _sTbeUname = Settings.Default.TBEUname;
-            // The service page name carries the assembly version with dots turned into dashes. A
-            // build with a new version number therefore calls a different page.
-            string _sBaseUrl = "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php";
+            string _sBaseUrl = WebCall.ServiceUrl;
             WebCall _webDb = new WebCall(_sBaseUrl, "vmi", _sTbeUname, "TBEBIN", "YOUR_PASSWORD");
             string _sReply = _webDb.getInvn(sInvnCode);
 
@@ -413,7 +410,7 @@ namespace ScanSync
             string sBinCode = sRecord.Substring(0, 9);
             #region set up web request stuff
             string _sTbeUname = Settings.Default.TBEUname;
-            string _sBaseUrl = "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php";
+            string _sBaseUrl = WebCall.ServiceUrl;
             WebCall _webDb = new WebCall(_sBaseUrl, "vmi", _sTbeUname, "TBEBIN", "YOUR_PASSWORD");
             string _sReply = _webDb.getBin(sBinCode);
             

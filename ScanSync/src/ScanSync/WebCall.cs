@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Net;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using System.Web;
 using System.Windows.Forms;
@@ -38,6 +39,15 @@ namespace ScanSync
        {
            get { return m_password; }
            set { m_password = value; }
+       }
+
+       /// <summary>
+       /// The scan service's address. The page name carries the assembly version with dots turned
+       /// into dashes, so a build with a new version number calls a different page.
+       /// </summary>
+       public static string ServiceUrl
+       {
+           get { return "http://www.scanservice.example/vmi" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(".", "-") + ".php"; }
        }
 
        public WebCall(String uri, String name, String uname, String username, String password)
